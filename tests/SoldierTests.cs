@@ -53,27 +53,39 @@ public class SoldierTests
         Assert.True(Battle.Playing(person, "run"));
     }
 
+    static string Pose(EenmyPerson person)
+    {
+        return Battle.Playing(person, "crouchIdle") ? "crouch" : Battle.Playing(person, "standIdle") ? "stand" : null;
+    }
+
     [Fact]
     public void SoldierRunsTakesCoverShootsInSightAndRunsAgain()
     {
         Level level = Battle.Level(2, 5);
         EenmyPerson person = Battle.Soldier(level, new Vector3(0, 0, 30));
+        // With this seed the first cover phase crouches and the second stands.
+        UnityEngine.Random.seed = 2;
         NavMeshAgent agent = person.GetComponent<NavMeshAgent>();
         Battle.Frames(level, Battle.step);
         Assert.True(Battle.Playing(person, "run"));
         Assert.Equal(12, agent.destination.z);
 
-        Assert.True(Battle.Until(level, () => Battle.Playing(person, "crouchIdle") || Battle.Playing(person, "standIdle"), 6));
+        Assert.True(Battle.Until(level, () => Pose(person) != null, 6));
         Assert.True(agent.stopped);
+        string pose = Pose(person);
+        Assert.Equal("crouch", pose);
         Vector3 target = GameObject.Find("theTarget").transform.position;
         GameObject cover = BattleScene.Make("Cover", "Untagged", null, (person.transform.position + target) * 0.5f);
         cover.layer = BattleScene.coverLayer;
-        Assert.False(Battle.Until(level, () => Battle.Playing(person, "crouchShoot") || Battle.Playing(person, "standShoot"), 4));
+        Assert.False(Battle.Until(level, () => Pose(person) == null, 4));
 
         Object.Destroy(cover);
-        Assert.True(Battle.Until(level, () => Battle.Playing(person, "crouchShoot") || Battle.Playing(person, "standShoot"), 1));
+        Assert.True(Battle.Until(level, () => Battle.Playing(person, pose + "Shoot"), 1));
         Assert.True(Battle.Until(level, () => Battle.Playing(person, "run"), 10));
-        Assert.True(Battle.Until(level, () => !Battle.Playing(person, "run"), 6));
+        Assert.True(Battle.Until(level, () => Pose(person) != null, 6));
+        pose = Pose(person);
+        Assert.Equal("stand", pose);
+        Assert.True(Battle.Until(level, () => Battle.Playing(person, pose + "Shoot"), 8));
         Assert.True(Battle.Until(level, () => Battle.Playing(person, "run"), 10));
         Assert.True((float)Battle.Get(person, "enemyTime") < 0.1f);
     }
@@ -87,17 +99,25 @@ public class SoldierTests
         person.GetComponent<EnemyShoot>().SetHitPercentage(100);
         MeshRenderer flash = person.shootEffect.GetComponent<MeshRenderer>();
 
+        person.ShootTrue();
+        Assert.True(flash.enabled);
+        Assert.Equal(95, Player().health);
+        Assert.Equal(0.95f, level.theSlider.sliderValue, 4);
+        Engine.Run(Battle.step, 0.2f);
         for (int i = 0; i < 10; i++)
         {
             person.ShootFalse();
         }
         Assert.True(flash.enabled);
-        Assert.Equal(100, Player().health);
-        person.ShootTrue();
         Assert.Equal(95, Player().health);
-        Assert.Equal(0.95f, level.theSlider.sliderValue, 4);
 
         Engine.Run(Battle.step, 0.2f);
+        person.GetComponent<EnemyShoot>().SetHitPercentage(0);
+        person.ShootTrue();
+        Assert.Equal(95, Player().health);
+
+        Engine.Run(Battle.step, 0.2f);
+        person.GetComponent<EnemyShoot>().SetHitPercentage(100);
         person.transform.eulerAngles = Vector3.zero;
         person.ShootTrue();
         person.ShootFalse();
@@ -121,12 +141,17 @@ public class SoldierTests
         Assert.Equal("" + score, Level.theScoreLabel.text);
         UISprite scoreSprite = GameObject.Find("ScoreLabel").GetComponent<UISprite>();
         Assert.True(scoreSprite.enabled && scoreSprite.spriteName == sprite);
+        Assert.Equal(0, scoreSprite.transform.localPosition.x, 3);
+        Assert.InRange(scoreSprite.transform.localPosition.y, -100, 0);
         Assert.Equal(headShots == 1, GameObject.Find("HeadShoot").GetComponent<UISprite>().enabled);
         Assert.Equal(headShots, level.headShootNum);
         Assert.True(Battle.Playing(person, "standDie1") || Battle.Playing(person, "standDie2") || Battle.Playing(person, "standDie3"));
         Assert.Equal(0, level.enemyNumPersonNow + level.enemyNumTotalNow);
+        person.SendMessage("ApplyDamage", damage);
+        Assert.Equal("" + score, Level.theScoreLabel.text);
 
         Battle.Frames(level, 4.9f);
+        Assert.False(scoreSprite.enabled || GameObject.Find("HeadShoot").GetComponent<UISprite>().enabled);
         Assert.False(person == null);
         Battle.Frames(level, 0.2f);
         Assert.True(person == null);
