@@ -421,7 +421,12 @@ public class Level : MonoBehaviour
 		if(!noFriendNow) GenerateFriend();
 		
 		// 生成敌人
-		if(!noEnemyNow) GenerateEnemy();
+		if(!noEnemyNow)
+		{
+			GenerateEnemy();
+			// The field may already be clear when spawning ends, and then no death runs the pass check.
+			if(noEnemyNow && enemyNumTotalNow <= 0) PassLevel();
+		}
 
 		// 如果闯关成功，界面上显示通关说明
 		if(isLevelUp)

@@ -152,18 +152,21 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData(3, 4)]
-    [InlineData(5, 5)]
-    public void LastDeathAfterSpawningPassesAndUnlocksTheNextLevel(int unlocked, int unlockedAfter)
+    [InlineData(3, 4, 1)]
+    [InlineData(5, 5, 2)]
+    public void AClearFieldAfterSpawningPassesAndUnlocksTheNextLevel(int unlocked, int unlockedAfter, int killsWhileSpawning)
     {
         Level level = Battle.Level(2, 3);
         PlayerPrefs.SetInt("blockIDMap2", unlocked);
         Battle.Frames(level, 1);
-        level.dieAEnemy(1);
-        level.dieAEnemy(1);
+        for (int i = 0; i < killsWhileSpawning; i++) level.dieAEnemy(1);
         Assert.False(level.isLevelUp);
         Battle.Frames(level, 7);
-        level.dieAEnemy(0);
+        if (killsWhileSpawning == 1)
+        {
+            Assert.False(level.isLevelUp);
+            level.dieAEnemy(1);
+        }
         Assert.True(level.isLevelUp);
         Assert.Equal(unlockedAfter, PlayerPrefs.GetInt("blockIDMap2", 1));
     }
