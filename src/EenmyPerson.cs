@@ -10,7 +10,7 @@ public class EenmyPerson : MonoBehaviour
     [HideInInspector]
     public bool isLandBeach = false;
     private GameObject[] des;
-    private NavMeshAgent changemove;
+    private NavMeshAgent mNavAgent;
     
     const float timeToPlayer = 1f;
     private float enemyTime;
@@ -18,7 +18,7 @@ public class EenmyPerson : MonoBehaviour
     private float runToTime;
     private float crouchToTime;
     private float runToTime1;
-    private float changemoveruntotime;
+    private float standToTime;
 
     const int dirNum = 9;
 
@@ -144,7 +144,7 @@ public class EenmyPerson : MonoBehaviour
         thePlayerTransform = GameObject.FindGameObjectWithTag("Player").transform.FindChild("theTarget").transform;
         nowLevel = MyDefine.nowLevel;
         mAnimator = GetComponent<Animator>();
-        changemove = gameObject.GetComponent<NavMeshAgent>();
+        mNavAgent = gameObject.GetComponent<NavMeshAgent>();
         InitDes();
         mAnimator = GetComponent<Animator>();
         theLifeBarPosTransform = mTransform.FindChild("LifeBarPos").transform;
@@ -186,11 +186,11 @@ public class EenmyPerson : MonoBehaviour
         // Update.
         crouchToTime = runToTime + 0.1f;
         runToTime1 = crouchToTime + 0.1f;
-        changemoveruntotime = runToTime1 + 0.1f;
+        standToTime = runToTime1 + 0.1f;
 
         // Agent and animator stay off until the soldier lands, so neither fights the scripted
         // landing moves in FixedUpdate.
-        changemove.enabled = false;
+        mNavAgent.enabled = false;
         mAnimator.enabled = false;
 
         SetEnemy(nowLevel);
@@ -199,7 +199,7 @@ public class EenmyPerson : MonoBehaviour
         if (MyDefine.mapID == 2)
         {
             gameObject.transform.parent = GameObject.FindGameObjectWithTag("personParent").transform;
-            changemove.enabled = true;
+            mNavAgent.enabled = true;
             isLandBeach = true;
             mAnimator.enabled = true;
             isJumpedToFloor = true;
@@ -327,7 +327,7 @@ public class EenmyPerson : MonoBehaviour
             mAnimator.Play("standDie3");
         }
 
-        changemove.Stop();
+        mNavAgent.Stop();
        
         Level.theLevel.dieAEnemy(1);
         // Destruction is delayed 5 s so the death animation and sound can finish.
@@ -491,16 +491,16 @@ public class EenmyPerson : MonoBehaviour
         enemyTime += Time.deltaTime;
         if (enemyTime < runToTime)
         {
-            if (lastframec)
+            if (isRunFirstFrame)
             {
-                lastframec = false;
+                isRunFirstFrame = false;
                 
                 mAnimator.SetBool("run", true);
                 mAnimator.SetBool("stand", false);
                 mAnimator.SetBool("crouch", false);
                 mAnimator.Play("run");
-                changemove.SetDestination(des[UnityEngine.Random.Range(0, des.Length)].transform.position);
-                changemove.speed = runSpeed;
+                mNavAgent.SetDestination(des[UnityEngine.Random.Range(0, des.Length)].transform.position);
+                mNavAgent.speed = runSpeed;
 
                 // Cover lasts Range(5, 2*crouchTimeMax+1)/2 seconds. At level 0 that is 2.5 to 9
                 // s.
@@ -517,11 +517,11 @@ public class EenmyPerson : MonoBehaviour
                 }
                 else if(shootObjectTransform.parent.tag=="Player")
                 {
-                    changemove.SetDestination(playerDirection.position);
+                    mNavAgent.SetDestination(playerDirection.position);
                 }
                 else
                 {
-                    changemove.SetDestination(shootObjectTransform.position);
+                    mNavAgent.SetDestination(shootObjectTransform.position);
                 }
             }
         }
@@ -535,18 +535,18 @@ public class EenmyPerson : MonoBehaviour
                 // from the "crouch" flag.
                 if (UnityEngine.Random.Range(0, 2) == 1)
                 {
-                    changemove.Stop();
+                    mNavAgent.Stop();
                     mAnimator.SetBool("crouch", false);
                     mAnimator.SetBool("run", false);
                     mAnimator.SetBool("stand", true);
                     mAnimator.Play("standIdle");
-                    // Not used as the run end, because the run branch sets changemoveruntotime
+                    // Not used as the run end, because the run branch sets standToTime
                     // from runToTime1 as it is reached.
                     runToTime1 = crouchToTime + UnityEngine.Random.Range(6, 12) / 2f;
                 }
                 else
                 {
-                    changemove.Stop();
+                    mNavAgent.Stop();
                     mAnimator.SetBool("crouch", true);
                     mAnimator.SetBool("run", false);
                     mAnimator.SetBool("stand", false);
@@ -570,17 +570,17 @@ public class EenmyPerson : MonoBehaviour
         }
         else if (enemyTime < runToTime1)
         {
-            if (lastframec1)
+            if (isRunFirstFrame1)
             {
-                lastframec1 = false;
+                isRunFirstFrame1 = false;
 
                 mAnimator.SetBool("run", true);
                 mAnimator.SetBool("crouch", false);
                 mAnimator.SetBool("stand", false);
                 mAnimator.Play("run");
-                changemove.speed = runSpeed;
-                changemove.SetDestination(des[UnityEngine.Random.Range(0, des.Length)].transform.position);
-                changemoveruntotime = runToTime1 + UnityEngine.Random.Range(5f, standTimeMax * 2f + 1f) / 2f;
+                mNavAgent.speed = runSpeed;
+                mNavAgent.SetDestination(des[UnityEngine.Random.Range(0, des.Length)].transform.position);
+                standToTime = runToTime1 + UnityEngine.Random.Range(5f, standTimeMax * 2f + 1f) / 2f;
             }
             else if (!isTurnedToPlayer && enemyTime > runToTime1 - timeToPlayer)
             {
@@ -592,15 +592,15 @@ public class EenmyPerson : MonoBehaviour
                 }
                 else if (shootObjectTransform.parent.tag == "Player")
                 {
-                    changemove.SetDestination(playerDirection.position);
+                    mNavAgent.SetDestination(playerDirection.position);
                 }
                 else
                 {
-                    changemove.SetDestination(shootObjectTransform.position);
+                    mNavAgent.SetDestination(shootObjectTransform.position);
                 }
             }
         }
-        else if (enemyTime < changemoveruntotime)
+        else if (enemyTime < standToTime)
         {
             if (isStandFirstFrame)
             {
@@ -608,7 +608,7 @@ public class EenmyPerson : MonoBehaviour
                 isTurnedToPlayer = false;
                 if (UnityEngine.Random.Range(0, 2) == 1)
                 {
-                    changemove.Stop();
+                    mNavAgent.Stop();
                     
                         mAnimator.SetBool("crouch", true);
                         mAnimator.SetBool("run", false);
@@ -618,7 +618,7 @@ public class EenmyPerson : MonoBehaviour
                 else
                 {
 
-                    changemove.Stop(); 
+                    mNavAgent.Stop(); 
                         mAnimator.SetBool("stand", true);
                         mAnimator.SetBool("run", false);
                         mAnimator.SetBool("crouch", false);
@@ -643,9 +643,9 @@ public class EenmyPerson : MonoBehaviour
             UpdateInit();
         }
     }
-    private bool lastframec = true;
+    private bool isRunFirstFrame = true;
     private bool isCrouchFirstFrame = true;
-    private bool lastframec1 = true;
+    private bool isRunFirstFrame1 = true;
     private bool isStandFirstFrame = true;
     /// <summary>
     /// Restarts the cycle from running. Later runs last 3 to 5.5 s, not 3.5 to 5.5 s as the first
@@ -654,9 +654,9 @@ public class EenmyPerson : MonoBehaviour
     private void UpdateInit()
     {
         enemyTime = 0;
-        lastframec = true;
+        isRunFirstFrame = true;
         isCrouchFirstFrame = true;
-        lastframec1 = true;
+        isRunFirstFrame1 = true;
         isStandFirstFrame = true;
         isTurnedToPlayer = false;
         theFireTime = 0;
@@ -681,7 +681,7 @@ public class EenmyPerson : MonoBehaviour
                     // After the last offset the soldier is reparented and the agent is enabled so
                     // navigation starts from the landed position.
                     gameObject.transform.parent = GameObject.FindGameObjectWithTag("personParent").transform;
-                    changemove.enabled = true;
+                    mNavAgent.enabled = true;
 
                     isJumpedToFloor = true;
                 }
