@@ -141,13 +141,12 @@ public class EenmyPerson : MonoBehaviour
     void InitVariable()
     {
         mTransform = gameObject.transform;
-        thePlayerTransform = GameObject.FindGameObjectWithTag("Player").transform.FindChild("theTarget").transform;
+        thePlayerTransform = GameObject.FindGameObjectWithTag("Player").transform.FindChild("theTarget");
         nowLevel = MyDefine.nowLevel;
         mAnimator = GetComponent<Animator>();
         mNavAgent = gameObject.GetComponent<NavMeshAgent>();
         InitDes();
-        mAnimator = GetComponent<Animator>();
-        theLifeBarPosTransform = mTransform.FindChild("LifeBarPos").transform;
+        theLifeBarPosTransform = mTransform.FindChild("LifeBarPos");
         shootObjectTransform = thePlayerTransform;
         playerDirection = GameObject.FindGameObjectWithTag("shootdirection").transform;
 
@@ -268,14 +267,14 @@ public class EenmyPerson : MonoBehaviour
 
         mRotSpeed = 120 + nowLevel;
 
-        fullLife = (int)((100 + (float)nowLevel) * (float)(strengthRate));
-        life = (float)fullLife;
+        fullLife = (int)((100 + nowLevel) * strengthRate);
+        life = fullLife;
 
         // Hit points go to EnemyDamageReceiver and accuracy and damage go to EnemyShoot, so
         // SetEnemy needs both components on this object.
         this.gameObject.GetComponent<EnemyDamageReceiver>().hitPoints = fullLife;
-        this.gameObject.GetComponent<EnemyShoot>().SetHitPercentage((int)((float)hitPercentage * (float)weaponRate));
-        this.gameObject.GetComponent<EnemyShoot>().SetDamage((int)(((float)15 + (float)nowLevel * 0.2f) * (float)weaponRate));
+        this.gameObject.GetComponent<EnemyShoot>().SetHitPercentage((int)(hitPercentage * weaponRate));
+        this.gameObject.GetComponent<EnemyShoot>().SetDamage((int)((15 + nowLevel * 0.2f) * weaponRate));
 
     }
     /// <summary>
@@ -285,7 +284,7 @@ public class EenmyPerson : MonoBehaviour
     void Hit(float cut)
     {
         this.gameObject.audio.PlayOneShot(hitSound);
-        Level.theLevel.SetEnemyLifeBar(life*1.0f / fullLife, cut / fullLife, theLifeBarPosTransform);
+        Level.theLevel.SetEnemyLifeBar(life / fullLife, cut / fullLife, theLifeBarPosTransform);
 
         life -= cut;
         // Life is clamped so it never goes below zero.

@@ -9,7 +9,7 @@ public class EnemyShoot : MonoBehaviour {
     private Transform shootTarget;
 
     void Start () {
-        shootTarget = GameObject.FindGameObjectWithTag("Player").transform.FindChild("theTarget").transform;
+        shootTarget = GameObject.FindGameObjectWithTag("Player").transform.FindChild("theTarget");
     }
 
     public void SetHitPercentage(int percentage)
