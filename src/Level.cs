@@ -359,8 +359,8 @@ public class Level : MonoBehaviour
 		// 再次隐藏敌人血条的前景
 		enemyLifeBar.transform.FindChild("Foreground").GetComponent<UISprite>().enabled = false;
 	
-		leftFriendBornPos = GameObject.FindGameObjectWithTag("friendbornpos").transform.FindChild("left").transform.position;
-		rightFriendBornPos = GameObject.FindGameObjectWithTag("friendbornpos").transform.FindChild("right").transform.position;
+		leftFriendBornPos = GameObject.FindGameObjectWithTag("friendbornpos").transform.FindChild("left").position;
+		rightFriendBornPos = GameObject.FindGameObjectWithTag("friendbornpos").transform.FindChild("right").position;
 
 	}
 
@@ -443,7 +443,7 @@ public class Level : MonoBehaviour
 				saveTheLevelScore = true;
 
 				// 新的分数为本关获得的分数 + 10 * 剩余秒数 + 5 * 剩余生命量
-				int newScore = scoreInThisLevel + labelTime * 10 + lifeLeft * 5;
+				int newScore = scoreInThisLevel + labelTime * scorePerSecond + lifeLeft * 5;
 
 				secondsLeft = labelTime;
 
